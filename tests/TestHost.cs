@@ -1,0 +1,68 @@
+using System;
+using System.Collections;
+using System.IO;
+using DesktopHelp;
+using DesktopHost;
+using Xunit;
+
+// CConfig keeps its helper and cipher in static fields, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SyveVik.Tests
+{
+    /// <summary>A host on a config file in a folder of its own: a copy of the shipped one, or the XML given.</summary>
+    public sealed class TestHost : IDisposable
+    {
+        public const string AddIn = "Config";
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "syvevik-" + Guid.NewGuid().ToString("N"));
+        public readonly string File;
+        public readonly HostApplication App = new HostApplication();
+        public readonly CConfig AddInObject = new CConfig();
+
+        public TestHost(string xml = null)
+        {
+            Directory.CreateDirectory(Folder);
+            File = Path.Combine(Folder, "Desktop.xml");
+            if (xml == null)
+            {
+                System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DradeVioDesktopConfig.xml"), File);
+            }
+            else
+            {
+                System.IO.File.WriteAllText(File, xml);
+            }
+            App.ObjectCache["CONFIGFILE"] = File;
+            Assert.True(App.Connect(AddIn, AddInObject));
+        }
+
+        public string UserFile { get { return Path.Combine(Folder, "Desktop.User.xml"); } }
+
+        public DesktopEvent Send(geoEventType type, object value)
+        {
+            return App.Send(AddIn, type, value);
+        }
+
+        public IDictionary Read(string path)
+        {
+            return Send(geoEventType.geoEConfigReadValue, path).Result as IDictionary;
+        }
+
+        public DesktopEvent Save(string path, object value, string type = null)
+        {
+            IDictionary dic = App.CreateDictionary();
+            dic["Path"] = path;
+            dic["Value"] = value;
+            if (type != null)
+            {
+                dic["Type"] = type;
+            }
+            return Send(geoEventType.geoEConfigSaveValue, dic);
+        }
+
+        public void Dispose()
+        {
+            App.Disconnect(AddIn);
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
