@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.IO;
 using DesktopHelp;
 using Xunit;
 
@@ -6,6 +8,11 @@ namespace SyveVik.Tests
 {
     public class ConfigJobsTests
     {
+        const string Plain = "<ConfigRoot><ConfigItems>"
+            + "<Config Name=\"Config\"><Config Name=\"UserConfigPath\"><Config Name=\"U\"><Value>User</Value></Config></Config></Config>"
+            + "<Config Name=\"A\"><Config Name=\"B\"><Value>b</Value></Config><Config Name=\"C\"><Value>c</Value></Config></Config>"
+            + "</ConfigItems><ConfigUI/></ConfigRoot>";
+
         [Fact]
         public void ConnectsOnTheShippedFileAndReadsAValue()
         {
@@ -15,6 +22,180 @@ namespace SyveVik.Tests
                 Assert.Equal("Desktop", value["Value"]);
                 Assert.Equal("Window title", value["Caption"]);
                 Assert.Equal(true, value["Visible"]);
+                Assert.Equal("Title", value["Name"]);
+            }
+        }
+
+        [Fact]
+        public void ConnectClearsReadOnlyCreatesTheUserFileAndSetsTheEnvironment()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "syvevik-ro-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, "Desktop.xml");
+            File.WriteAllText(file, "<ConfigRoot><ConfigItems><Config Name=\"Config\"><Config Name=\"EnvironmentVariant\">"
+                + "<Config Name=\"SYVEVIK_TEST_VAR\"><Value>on</Value></Config></Config></Config></ConfigItems></ConfigRoot>");
+            File.SetAttributes(file, FileAttributes.ReadOnly);
+            DesktopHost.HostApplication app = new DesktopHost.HostApplication();
+            app.ObjectCache["CONFIGFILE"] = file;
+
+            Assert.True(app.Connect("Config", new CConfig()));
+
+            Assert.False((File.GetAttributes(file) & FileAttributes.ReadOnly) != 0);
+            Assert.True(File.Exists(Path.Combine(folder, "Desktop.User.xml")));
+            Assert.Equal("on", Environment.GetEnvironmentVariable("SYVEVIK_TEST_VAR"));
+            app.Disconnect("Config");
+        }
+
+        [Fact]
+        public void ConnectOpensTheDefaultFileBesideTheHostProgram()
+        {
+            string folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "data", "config"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "DradeVioDesktopConfig.xml"), Plain);
+            try
+            {
+                DesktopHost.HostApplication app = new DesktopHost.HostApplication();
+                Assert.True(app.Connect("Config", new CConfig()));
+                Assert.Equal("b", ((IDictionary)app.Send("Config", geoEventType.geoEConfigReadValue, "A\\B").Result)["Value"]);
+                app.Disconnect("Config");
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(folder), true);
+            }
+        }
+
+        [Fact]
+        public void ReadEnumerateAndCheckAnswerForMissingPathsAndWrongValues()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                Assert.Null(host.Read("A\\Nope"));
+                Assert.Equal(new object[] { "B", "C" }, ((IList)host.Send(geoEventType.geoEConfigFindAndEnumChild, "A").Result));
+                Assert.False(host.Send(geoEventType.geoEConfigFindAndEnumChild, "A\\Nope").Handled);
+                Assert.False(host.Send(geoEventType.geoEConfigFindAndEnumChild, "A\\B").Handled);
+                Assert.Equal(true, host.Send(geoEventType.geoEConfigCheckExist, "A\\C").Result);
+                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A\\C\\D").Result);
+                // A read takes a path, a save a dictionary.
+                Assert.False(host.Send(geoEventType.geoEConfigReadValue, 5).Handled);
+                Assert.False(host.Send(geoEventType.geoEConfigSaveValue, "A\\B").Handled);
+                Assert.Equal("b", host.Read("A\\B")["Value"]);
+            }
+        }
+
+        [Fact]
+        public void SaveCreatesThePathAndEncryptsAnEncryptString()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                Assert.True(host.Save("X\\Y\\Z", 42).Handled);
+                Assert.True(host.Save("A\\Secret", "open sesame", "EncryptString").Handled);
+
+                Assert.Equal("42", host.Read("X\\Y\\Z")["Value"]);
+                Assert.Equal("open sesame", host.Read("A\\Secret")["Value"]);
+                Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
+                string disk = File.ReadAllText(host.File);
+                Assert.Contains("<Value>42</Value>", disk);
+                Assert.DoesNotContain("open sesame", disk);
+            }
+        }
+
+        [Fact]
+        public void ClearRemovesTheChildrenAndDeleteTheNode()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                Assert.True(host.Send(geoEventType.geoEConfigClearChild, "A").Handled);
+                Assert.Equal(true, host.Send(geoEventType.geoEConfigCheckExist, "A").Result);
+                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A\\B").Result);
+                Assert.True(host.Send(geoEventType.geoEConfigDelete, "A").Handled);
+                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A").Result);
+                host.Send(geoEventType.geoEExit, null);
+                Assert.DoesNotContain("Name=\"A\"", File.ReadAllText(host.File));
+            }
+        }
+
+        [Fact]
+        public void PathsUnderAUserPathLiveInTheUserFile()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                host.Save("User\\Name", "ann");
+                host.Save("User", "root");
+                host.Save("Users\\Name", "main");
+                Assert.Equal("ann", host.Read("User\\Name")["Value"]);
+                host.Send(geoEventType.geoEExit, null);
+                string user = File.ReadAllText(host.UserFile), main = File.ReadAllText(host.File);
+                Assert.Contains("ann", user);
+                Assert.Contains("root", user);
+                Assert.DoesNotContain("ann", main);
+                Assert.Contains("main", main);
+
+                Assert.True(host.Send(geoEventType.geoEConfigDelete, "User\\Name").Handled);
+                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "User\\Name").Result);
+                host.Send(geoEventType.geoEExit, null);
+                Assert.DoesNotContain("ann", File.ReadAllText(host.UserFile));
+            }
+        }
+
+        [Fact]
+        public void ExitWritesBothFilesAfterABackup()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                host.Save("A\\B", "b2");
+                host.Save("User\\Name", "ann");
+                Assert.DoesNotContain("b2", File.ReadAllText(host.File));
+
+                Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
+
+                Assert.Contains("b2", File.ReadAllText(host.File));
+                Assert.Contains("<Value>b</Value>", File.ReadAllText(host.File + ".Bak"));
+                Assert.Contains("ann", File.ReadAllText(host.UserFile));
+                Assert.True(File.Exists(host.UserFile + ".Bak"));
+                // A second round of changes saves again.
+                host.Save("A\\B", "b3");
+                Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
+                Assert.Contains("b3", File.ReadAllText(host.File));
+            }
+        }
+
+        [Fact]
+        public void TheTimerSavesPendingChanges()
+        {
+            using (TestHost host = new TestHost(Plain.Replace("<ConfigRoot>", "<ConfigRoot AutoSaveSecond=\"1\">")))
+            {
+                host.Save("A\\B", "timed");
+                Assert.True(TestHost.FileHolds(host.File, "timed"));
+                host.Save("A\\C", "again");
+                Assert.True(TestHost.FileHolds(host.File, "again"));
+            }
+        }
+
+        [Fact]
+        public void AnOutsideEditAndThePendingChangeBothSurvive()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                host.Save("A\\B", "mine");
+                File.WriteAllText(host.File, Plain.Replace("<Value>c</Value>", "<Value>theirs, changed outside</Value>"));
+
+                Assert.True(TestHost.FileHolds(host.File, "mine"));
+                Assert.Contains("theirs, changed outside", File.ReadAllText(host.File));
+                Assert.Equal("theirs, changed outside", host.Read("A\\C")["Value"]);
+            }
+        }
+
+        [Fact]
+        public void MoreThanMaxCacheActionQueuedChangesAreWritten()
+        {
+            using (TestHost host = new TestHost(Plain))
+            {
+                for (int i = 0; i <= 100; i++)
+                {
+                    host.Save("Many\\N" + i, "v" + i);
+                }
+                Assert.True(TestHost.FileHolds(host.File, "v100"));
             }
         }
     }

@@ -19,6 +19,12 @@ namespace SyveVik.Tests
         public readonly HostApplication App = new HostApplication();
         public readonly CConfig AddInObject = new CConfig();
 
+        static TestHost()
+        {
+            // Under Mono each config file's registered wait holds a pool thread; the tests open many files.
+            System.Threading.ThreadPool.SetMinThreads(100, 100);
+        }
+
         public TestHost(string xml = null)
         {
             Directory.CreateDirectory(Folder);
@@ -57,6 +63,24 @@ namespace SyveVik.Tests
                 dic["Type"] = type;
             }
             return Send(geoEventType.geoEConfigSaveValue, dic);
+        }
+
+        /// <summary>Waits up to ten seconds for the file on disk to hold the text.</summary>
+        public static bool FileHolds(string file, string text)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try
+                {
+                    if (System.IO.File.Exists(file) && System.IO.File.ReadAllText(file).Contains(text))
+                    {
+                        return true;
+                    }
+                }
+                catch (IOException) { }
+                System.Threading.Thread.Sleep(100);
+            }
+            return false;
         }
 
         public void Dispose()

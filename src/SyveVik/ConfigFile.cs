@@ -223,6 +223,7 @@ namespace SyveVik
                 }
 
                 Save(pFile);
+                pFile.Close();
                 m_ActionQueue.Clear();
             }
             return true;
