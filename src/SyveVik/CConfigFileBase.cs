@@ -144,7 +144,7 @@ namespace SyveVik
             return ret;
         }
 
-        public bool SaveValue(string strPath, bool bVisible, string strType, string strVariantType, string strDesc, string strCaption, object vValue)
+        public virtual bool SaveValue(string strPath, bool bVisible, string strType, string strVariantType, string strDesc, string strCaption, object vValue)
         {
             System.Xml.XmlNode node = this.AnchorNode(strPath, true);
             if (node == null)

@@ -73,8 +73,20 @@ namespace SyveVik
                 }
 
                 pEvent.Result = true;
-                // 记录动作
-                PushAction(new ActionStep(CDesktopHelp.DicValue<string>(dicParams, "Path", ""), ActionType.geoConfigSave));
+            }
+            return true;
+        }
+
+        // 记录动作: a value saved here, by an event or by the Options dialog, is written on the next save
+        public override bool SaveValue(string strPath, bool bVisible, string strType, string strVariantType, string strDesc, string strCaption, object vValue)
+        {
+            lock (m_ActionQueue)
+            {
+                if (!base.SaveValue(strPath, bVisible, strType, strVariantType, strDesc, strCaption, vValue))
+                {
+                    return false;
+                }
+                PushAction(new ActionStep(strPath, ActionType.geoConfigSave));
             }
             return true;
         }
