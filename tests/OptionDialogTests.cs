@@ -40,13 +40,15 @@ namespace SyveVik.Tests
         /// <summary>Another program's add-in that answers EVT_SETTING_GET_PAGE with what it is given.</summary>
         class Owner : IExtensibility, IDealEvent
         {
-            public object Answer;
+            public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
             public readonly List<object> Asked = new List<object>();
             public bool DealEvent(IDesktopEvent pEvent)
             {
                 if (pEvent.Type != geoEventType.EVT_SETTING_GET_PAGE) return false;
                 Asked.Add(pEvent.EventValue);
-                pEvent.Result = Answer;
+                object answer;
+                Answers.TryGetValue((string)pEvent.EventValue, out answer);
+                pEvent.Result = answer;
                 return true;
             }
             public bool OnConnection(object appObj, string szAddInName) { return true; }
@@ -117,6 +119,107 @@ namespace SyveVik.Tests
                 });
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
                 Assert.Contains("<Value>Edited</Value>", File.ReadAllText(host.File));
+            }
+        }
+    
+        [Fact]
+        public void TheTreeHidesExpandsAndShowsPagesOnALeftClick()
+        {
+            Owner owner = new Owner();
+            OwnerPage page = new OwnerPage();
+            owner.Answers["Owned"] = page;
+            using (TestHost host = new TestHost(Xml("<Config Name=\"Hidden\" Visable=\"false\" Type=\"ConfigFolder\"><Config Name=\"Under\"/></Config>"
+                + "<Config Name=\"Folder\" Type=\"ConfigFolder\" Expanded=\"true\">" + Basic + "</Config>"
+                + "<Config Name=\"Shut\" Type=\"configfolder\"><Config Name=\"Inner\" UI=\"Owned\" Owner=\"Owner\"/></Config>")))
+            {
+                host.App.Connect("Owner", owner);
+                WithDialog(host, form =>
+                {
+                    TreeNodeCollection roots = Find<TreeView>(form, "TreeFunction").Nodes;
+                    Assert.Equal(new[] { "Folder", "Shut" }, roots.Cast<TreeNode>().Select(n => n.Text));
+                    Assert.True(roots[0].IsExpanded);
+                    Assert.False(roots[1].IsExpanded);
+                    Assert.Equal("Inner", roots[1].Nodes[0].Text);
+                    // The folder has no page of its own: its first child's grid shows at once.
+                    Assert.IsType<PropertyGrid>(Page(form).Controls[0]);
+
+                    Click(form, roots[1].Nodes[0], MouseButtons.Right);
+                    Assert.IsType<PropertyGrid>(Page(form).Controls[0]);
+                    Click(form, roots[1].Nodes[0], MouseButtons.Left);
+                    Assert.Same(page.Panel, Page(form));
+                    Find<Button>(form, "ButtonOK").PerformClick();
+                });
+            }
+        }
+
+        [Fact]
+        public void TheOwnersPageIsTakenAndAWrongAnswerFallsThroughToTheBuiltInPage()
+        {
+            Owner owner = new Owner();
+            OwnerPage page = new OwnerPage();
+            owner.Answers["Owned"] = page;
+            owner.Answers["FormEnvBasic"] = "not a page";
+            using (TestHost host = new TestHost(Xml("<Config Name=\"Mine\" UI=\"Owned\" Owner=\"Owner\"><Value a=\"1\"/></Config>"
+                + Basic.Replace("UI=", "Owner=\"Owner\" UI="))))
+            {
+                host.App.Connect("Owner", owner);
+                WithDialog(host, form =>
+                {
+                    Assert.Same(page.Panel, Page(form));
+                    Assert.Equal("<Value a=\"1\" />", page.PageData);
+                    Click(form, Find<TreeView>(form, "TreeFunction").Nodes[1], MouseButtons.Left);
+                    object component;
+                    PropertyDescriptor bar = Row(form, "Bar", out component);
+                    // A KeyValueMap row shows the key of the stored value and edits through the drop-down of keys.
+                    Assert.Equal("Yes", bar.GetValue(component));
+                    Assert.Equal(UITypeEditorEditStyle.DropDown, ((UITypeEditor)bar.GetEditor(typeof(UITypeEditor))).GetEditStyle());
+                    Find<Button>(form, "ButtonOK").PerformClick();
+                });
+                Assert.Equal(new object[] { "Owned", "FormEnvBasic" }, owner.Asked);
+            }
+        }
+
+        [Fact]
+        public void ApplyKeepsOkAppliesCancelAndClosingCloseAndReopeningReusesThePages()
+        {
+            Owner owner = new Owner();
+            OwnerPage page = new OwnerPage();
+            owner.Answers["Owned"] = page;
+            using (TestHost host = new TestHost(Xml("<Config Name=\"Mine\" UI=\"Owned\" Owner=\"Owner\"/>" + Basic)))
+            {
+                host.App.Connect("Owner", owner);
+                Control grid = null;
+                WithDialog(host, form =>
+                {
+                    Click(form, Find<TreeView>(form, "TreeFunction").Nodes[1], MouseButtons.Left);
+                    grid = Page(form);
+                    Find<Button>(form, "btnApply").PerformClick();
+                    Assert.Equal(1, page.Applied);
+                    Assert.True(form.Visible);
+                    Find<Button>(form, "ButtonOK").PerformClick();
+                });
+                Assert.Equal(2, page.Applied);
+                Assert.Equal(0, page.Closed);
+
+                WithDialog(host, form =>
+                {
+                    Assert.Same(page.Panel, Page(form));
+                    Click(form, Find<TreeView>(form, "TreeFunction").Nodes[1], MouseButtons.Left);
+                    Assert.Same(grid, Page(form));
+                    Find<Button>(form, "ButtonCancel").PerformClick();
+                });
+                Assert.Equal(1, page.Closed);
+
+                WithDialog(host, form =>
+                {
+                    Click(form, Find<TreeView>(form, "TreeFunction").Nodes[1], MouseButtons.Left);
+                    Assert.Same(grid, Page(form));
+                    Assert.NotNull(((PropertyGrid)grid.Controls[0]).SelectedObject);
+                    form.Close();
+                });
+                Assert.Equal(2, page.Closed);
+                Assert.Equal(2, page.Applied);
+                Assert.Single(owner.Asked);
             }
         }
     }

@@ -36,7 +36,6 @@ namespace Config
             // 
             // ButtonOK
             // 
-            this.ButtonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.ButtonOK.Location = new System.Drawing.Point(483, 479);
             this.ButtonOK.Name = "ButtonOK";
             this.ButtonOK.Size = new System.Drawing.Size(70, 23);

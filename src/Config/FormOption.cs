@@ -210,13 +210,15 @@ namespace Config
 
         private void ButtonOK_Click(object sender, EventArgs e)
         {
-            // ButtonOK's DialogResult closes the dialog after this. Because the record is cleared
-            // first, FormClosing then finds it empty and does not call Close on applied pages.
+            // DialogResult is set last, as Mono raises FormClosing as soon as it is set. Because the
+            // record is cleared first, FormClosing then finds it empty and does not call Close on
+            // applied pages.
             foreach (KeyValuePair<string, IPageSheet> Kvp in m_DicDisplayedPropertyPage)
             {
                 Kvp.Value.Apply();
             }
             m_DicDisplayedPropertyPage.Clear();
+            this.DialogResult = DialogResult.OK;
         }
 
         private void ButtonCancel_Click(object sender, EventArgs e)
