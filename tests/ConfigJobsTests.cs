@@ -132,9 +132,14 @@ namespace SyveVik.Tests
                 Assert.Contains("main", main);
 
                 Assert.True(host.Send(geoEventType.geoEConfigDelete, "User\\Name").Handled);
+                host.Save("User\\Sub\\Other", "other");
+                Assert.True(host.Send(geoEventType.geoEConfigClearChild, "User\\Sub").Handled);
                 Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "User\\Name").Result);
+                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "User\\Sub\\Other").Result);
                 host.Send(geoEventType.geoEExit, null);
                 Assert.DoesNotContain("ann", File.ReadAllText(host.UserFile));
+                Assert.DoesNotContain("other", File.ReadAllText(host.UserFile));
+                Assert.DoesNotContain("Sub", File.ReadAllText(host.File));
             }
         }
 
