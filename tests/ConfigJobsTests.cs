@@ -74,8 +74,8 @@ namespace SyveVik.Tests
                 Assert.Equal(new object[] { "B", "C" }, ((IList)host.Send(geoEventType.geoEConfigFindAndEnumChild, "A").Result));
                 Assert.False(host.Send(geoEventType.geoEConfigFindAndEnumChild, "A\\Nope").Handled);
                 Assert.False(host.Send(geoEventType.geoEConfigFindAndEnumChild, "A\\B").Handled);
-                Assert.Equal(true, host.Send(geoEventType.geoEConfigCheckExist, "A\\C").Result);
-                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A\\C\\D").Result);
+                Assert.Equal(true, host.Exists("A\\C"));
+                Assert.Equal(false, host.Exists("A\\C\\D"));
                 // A read takes a path, a save a dictionary.
                 Assert.False(host.Send(geoEventType.geoEConfigReadValue, 5).Handled);
                 Assert.False(host.Send(geoEventType.geoEConfigSaveValue, "A\\B").Handled);
@@ -106,10 +106,10 @@ namespace SyveVik.Tests
             using (TestHost host = new TestHost(Plain))
             {
                 Assert.True(host.Send(geoEventType.geoEConfigClearChild, "A").Handled);
-                Assert.Equal(true, host.Send(geoEventType.geoEConfigCheckExist, "A").Result);
-                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A\\B").Result);
+                Assert.Equal(true, host.Exists("A"));
+                Assert.Equal(false, host.Exists("A\\B"));
                 Assert.True(host.Send(geoEventType.geoEConfigDelete, "A").Handled);
-                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "A").Result);
+                Assert.Equal(false, host.Exists("A"));
                 host.Send(geoEventType.geoEExit, null);
                 Assert.DoesNotContain("Name=\"A\"", File.ReadAllText(host.File));
             }
@@ -134,8 +134,8 @@ namespace SyveVik.Tests
                 Assert.True(host.Send(geoEventType.geoEConfigDelete, "User\\Name").Handled);
                 host.Save("User\\Sub\\Other", "other");
                 Assert.True(host.Send(geoEventType.geoEConfigClearChild, "User\\Sub").Handled);
-                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "User\\Name").Result);
-                Assert.Equal(false, host.Send(geoEventType.geoEConfigCheckExist, "User\\Sub\\Other").Result);
+                Assert.Equal(false, host.Exists("User\\Name"));
+                Assert.Equal(false, host.Exists("User\\Sub\\Other"));
                 host.Send(geoEventType.geoEExit, null);
                 Assert.DoesNotContain("ann", File.ReadAllText(host.UserFile));
                 Assert.DoesNotContain("other", File.ReadAllText(host.UserFile));

@@ -53,6 +53,12 @@ namespace SyveVik.Tests
             return Send(geoEventType.geoEConfigReadValue, path).Result as IDictionary;
         }
 
+        /// <summary>The Result of geoEConfigCheckExist for the path.</summary>
+        public object Exists(string path)
+        {
+            return Send(geoEventType.geoEConfigCheckExist, path).Result;
+        }
+
         public DesktopEvent Save(string path, object value, string type = null)
         {
             IDictionary dic = App.CreateDictionary();
