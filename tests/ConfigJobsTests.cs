@@ -38,11 +38,13 @@ namespace SyveVik.Tests
             DesktopHost.HostApplication app = new DesktopHost.HostApplication();
             app.ObjectCache["CONFIGFILE"] = file;
 
-            Assert.True(app.Connect("Config", new CConfig()));
+            CConfig addIn = new CConfig();
+            Assert.True(app.Connect("Config", addIn));
 
             Assert.False((File.GetAttributes(file) & FileAttributes.ReadOnly) != 0);
             Assert.True(File.Exists(Path.Combine(folder, "Desktop.User.xml")));
             Assert.Equal("on", Environment.GetEnvironmentVariable("SYVEVIK_TEST_VAR"));
+            TestHost.ReleaseWaits(addIn);
             app.Disconnect("Config");
         }
 
@@ -55,8 +57,10 @@ namespace SyveVik.Tests
             try
             {
                 DesktopHost.HostApplication app = new DesktopHost.HostApplication();
-                Assert.True(app.Connect("Config", new CConfig()));
+                CConfig addIn = new CConfig();
+                Assert.True(app.Connect("Config", addIn));
                 Assert.Equal("b", ((IDictionary)app.Send("Config", geoEventType.geoEConfigReadValue, "A\\B").Result)["Value"]);
+                TestHost.ReleaseWaits(addIn);
                 app.Disconnect("Config");
             }
             finally
@@ -94,7 +98,7 @@ namespace SyveVik.Tests
                 Assert.Equal("42", host.Read("X\\Y\\Z")["Value"]);
                 Assert.Equal("open sesame", host.Read("A\\Secret")["Value"]);
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
-                string disk = File.ReadAllText(host.File);
+                string disk = TestHost.ReadFile(host.File);
                 Assert.Contains("<Value>42</Value>", disk);
                 Assert.DoesNotContain("open sesame", disk);
             }
@@ -111,7 +115,7 @@ namespace SyveVik.Tests
                 Assert.True(host.Send(geoEventType.geoEConfigDelete, "A").Handled);
                 Assert.Equal(false, host.Exists("A"));
                 host.Send(geoEventType.geoEExit, null);
-                Assert.DoesNotContain("Name=\"A\"", File.ReadAllText(host.File));
+                Assert.DoesNotContain("Name=\"A\"", TestHost.ReadFile(host.File));
             }
         }
 
@@ -125,7 +129,7 @@ namespace SyveVik.Tests
                 host.Save("Users\\Name", "main");
                 Assert.Equal("ann", host.Read("User\\Name")["Value"]);
                 host.Send(geoEventType.geoEExit, null);
-                string user = File.ReadAllText(host.UserFile), main = File.ReadAllText(host.File);
+                string user = TestHost.ReadFile(host.UserFile), main = TestHost.ReadFile(host.File);
                 Assert.Contains("ann", user);
                 Assert.Contains("root", user);
                 Assert.DoesNotContain("ann", main);
@@ -137,9 +141,9 @@ namespace SyveVik.Tests
                 Assert.Equal(false, host.Exists("User\\Name"));
                 Assert.Equal(false, host.Exists("User\\Sub\\Other"));
                 host.Send(geoEventType.geoEExit, null);
-                Assert.DoesNotContain("ann", File.ReadAllText(host.UserFile));
-                Assert.DoesNotContain("other", File.ReadAllText(host.UserFile));
-                Assert.DoesNotContain("Sub", File.ReadAllText(host.File));
+                Assert.DoesNotContain("ann", TestHost.ReadFile(host.UserFile));
+                Assert.DoesNotContain("other", TestHost.ReadFile(host.UserFile));
+                Assert.DoesNotContain("Sub", TestHost.ReadFile(host.File));
             }
         }
 
@@ -150,18 +154,18 @@ namespace SyveVik.Tests
             {
                 host.Save("A\\B", "b2");
                 host.Save("User\\Name", "ann");
-                Assert.DoesNotContain("b2", File.ReadAllText(host.File));
+                Assert.DoesNotContain("b2", TestHost.ReadFile(host.File));
 
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
 
-                Assert.Contains("b2", File.ReadAllText(host.File));
-                Assert.Contains("<Value>b</Value>", File.ReadAllText(host.File + ".Bak"));
-                Assert.Contains("ann", File.ReadAllText(host.UserFile));
+                Assert.Contains("b2", TestHost.ReadFile(host.File));
+                Assert.Contains("<Value>b</Value>", TestHost.ReadFile(host.File + ".Bak"));
+                Assert.Contains("ann", TestHost.ReadFile(host.UserFile));
                 Assert.True(File.Exists(host.UserFile + ".Bak"));
                 // A second round of changes saves again.
                 host.Save("A\\B", "b3");
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
-                Assert.Contains("b3", File.ReadAllText(host.File));
+                Assert.Contains("b3", TestHost.ReadFile(host.File));
             }
         }
 
@@ -183,10 +187,21 @@ namespace SyveVik.Tests
             using (TestHost host = new TestHost(Plain))
             {
                 host.Save("A\\B", "mine");
-                File.WriteAllText(host.File, Plain.Replace("<Value>c</Value>", "<Value>theirs, changed outside</Value>"));
+                // The outside editor rewrites the file in place: under Mono, FileMode.Create truncates the file
+                // even when the sync holds it and the open then fails.
+                byte[] theirs = System.Text.Encoding.UTF8.GetBytes(Plain.Replace("<Value>c</Value>", "<Value>theirs, changed outside</Value>"));
+                TestHost.Retry(() =>
+                {
+                    using (FileStream outside = new FileStream(host.File, FileMode.Open, FileAccess.Write))
+                    {
+                        outside.Write(theirs, 0, theirs.Length);
+                        outside.SetLength(theirs.Length);
+                    }
+                    return true;
+                });
 
                 Assert.True(TestHost.FileHolds(host.File, "mine"));
-                Assert.Contains("theirs, changed outside", File.ReadAllText(host.File));
+                Assert.Contains("theirs, changed outside", TestHost.ReadFile(host.File));
                 Assert.Equal("theirs, changed outside", host.Read("A\\C")["Value"]);
             }
         }

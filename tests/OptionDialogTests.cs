@@ -118,7 +118,7 @@ namespace SyveVik.Tests
                     Find<Button>(form, "ButtonOK").PerformClick();
                 });
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
-                Assert.Contains("<Value>Edited</Value>", File.ReadAllText(host.File));
+                Assert.Contains("<Value>Edited</Value>", TestHost.ReadFile(host.File));
             }
         }
     

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Threading;
 using DesktopHelp;
 using DesktopHost;
 using Xunit;
@@ -18,12 +20,6 @@ namespace SyveVik.Tests
         public readonly string File;
         public readonly HostApplication App = new HostApplication();
         public readonly CConfig AddInObject = new CConfig();
-
-        static TestHost()
-        {
-            // Under Mono each config file's registered wait holds a pool thread; the tests open many files.
-            System.Threading.ThreadPool.SetMinThreads(100, 100);
-        }
 
         public TestHost(string xml = null)
         {
@@ -71,6 +67,27 @@ namespace SyveVik.Tests
             return Send(geoEventType.geoEConfigSaveValue, dic);
         }
 
+        /// <summary>Runs a file access again, for up to ten seconds, while a sync of the add-in holds the file unshared.</summary>
+        public static T Retry<T>(Func<T> access)
+        {
+            for (int i = 0; ; i++)
+            {
+                try
+                {
+                    return access();
+                }
+                catch (IOException) when (i < 100)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        public static string ReadFile(string file)
+        {
+            return Retry(() => System.IO.File.ReadAllText(file));
+        }
+
         /// <summary>Waits up to ten seconds for the file on disk to hold the text.</summary>
         public static bool FileHolds(string file, string text)
         {
@@ -84,13 +101,29 @@ namespace SyveVik.Tests
                     }
                 }
                 catch (IOException) { }
-                System.Threading.Thread.Sleep(100);
+                Thread.Sleep(100);
             }
             return false;
         }
 
+        // Under Mono each registered wait holds a pool thread until it is unregistered, and the pool adds
+        // threads about twice a second; the add-in never unregisters its files' waits, so each test does.
+        public static void ReleaseWaits(CConfig addIn)
+        {
+            foreach (string field in new[] { "m_ConfigFile", "m_UserConfigFile" })
+            {
+                object file = typeof(CConfig).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(addIn);
+                RegisteredWaitHandle wait = file == null ? null : typeof(CConfigFile).GetField("m_RegistedThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(file) as RegisteredWaitHandle;
+                if (wait != null)
+                {
+                    wait.Unregister(null);
+                }
+            }
+        }
+
         public void Dispose()
         {
+            ReleaseWaits(AddInObject);
             App.Disconnect(AddIn);
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
