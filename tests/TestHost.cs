@@ -93,14 +93,10 @@ namespace SyveVik.Tests
         {
             for (int i = 0; i < 100; i++)
             {
-                try
+                if (System.IO.File.Exists(file) && ReadFile(file).Contains(text))
                 {
-                    if (System.IO.File.Exists(file) && System.IO.File.ReadAllText(file).Contains(text))
-                    {
-                        return true;
-                    }
+                    return true;
                 }
-                catch (IOException) { }
                 Thread.Sleep(100);
             }
             return false;
