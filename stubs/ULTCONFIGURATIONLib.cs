@@ -17,9 +17,10 @@ namespace ULTCONFIGURATIONLib
             lDayLightBias = 0;
             foreach (TimeZoneInfo.AdjustmentRule rule in zone.GetAdjustmentRules())
             {
-                if (rule.DateStart <= DateTime.Today && DateTime.Today <= rule.DateEnd)
+                if (DateTime.Today <= rule.DateEnd && rule.DaylightDelta != TimeSpan.Zero)
                 {
                     lDayLightBias = -(int)rule.DaylightDelta.TotalMinutes;
+                    break;
                 }
             }
         }
