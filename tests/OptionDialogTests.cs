@@ -105,7 +105,8 @@ namespace SyveVik.Tests
         [Fact]
         public void OptionCommandOpensTheDialogAndAGridEditIsSavedOnExit()
         {
-            using (TestHost host = new TestHost(Xml(Basic)))
+            // A Property with no path, or a path that isn't there, gets no row.
+            using (TestHost host = new TestHost(Xml(Basic.Replace("</Properties>", "<Property ConfigPath=\"D\\Gone\"/><Property/></Properties>"))))
             {
                 WithDialog(host, form =>
                 {
@@ -114,6 +115,7 @@ namespace SyveVik.Tests
                     PropertyDescriptor title = Row(form, "Title", out component);
                     Assert.Equal("Window title", title.DisplayName);
                     Assert.Equal("Window", title.Category);
+                    Assert.Equal(2, TypeDescriptor.GetProperties(component).Count);
                     title.SetValue(component, "Edited");
                     Find<Button>(form, "ButtonOK").PerformClick();
                 });

@@ -25,7 +25,10 @@ namespace Config
             foreach (XmlNode item in vNodeProperties.SelectNodes("Property"))
             {
                 PropertyDescriptor property = CreateProperty(vBaseFile, item,vNodeDomain);
-                this.m_PropertyColl.Add(property);
+                if (property != null)
+                {
+                    this.m_PropertyColl.Add(property);
+                }
             }
         }
 
