@@ -46,6 +46,14 @@ namespace SyveVik.Tests
             Assert.Equal("on", Environment.GetEnvironmentVariable("SYVEVIK_TEST_VAR"));
             TestHost.ReleaseWaits(addIn);
             app.Disconnect("Config");
+
+            // A file that isn't there yet is created with the default document.
+            app.ObjectCache["CONFIGFILE"] = Path.Combine(folder, "New.xml");
+            addIn = new CConfig();
+            Assert.True(app.Connect("Config", addIn));
+            Assert.Contains("AutoSaveSecond=\"300\"", File.ReadAllText(Path.Combine(folder, "New.xml")));
+            TestHost.ReleaseWaits(addIn);
+            app.Disconnect("Config");
         }
 
         [Fact]

@@ -69,7 +69,7 @@ namespace SyveVik
             m_strConfigFileName = string.IsNullOrEmpty(defaultConfigValue) ? m_Help.AbsoluteFile(@"..\data\config\DradeVioDesktopConfig.xml") : defaultConfigValue;
 
             //<清除只读属性
-            System.IO.FileAttributes attr = System.IO.File.GetAttributes(m_strConfigFileName);
+            System.IO.FileAttributes attr = System.IO.File.Exists(m_strConfigFileName) ? System.IO.File.GetAttributes(m_strConfigFileName) : System.IO.FileAttributes.Normal;
             if (CDesktopHelp.CheckBitMask(attr, System.IO.FileAttributes.ReadOnly))
             {
                 System.IO.File.SetAttributes(m_strConfigFileName, attr & ~System.IO.FileAttributes.ReadOnly);
