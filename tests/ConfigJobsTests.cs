@@ -33,7 +33,7 @@ namespace SyveVik.Tests
             Directory.CreateDirectory(folder);
             string file = Path.Combine(folder, "Desktop.xml");
             File.WriteAllText(file, "<ConfigRoot><ConfigItems><Config Name=\"Config\"><Config Name=\"EnvironmentVariant\">"
-                + "<Config Name=\"SYVEVIK_TEST_VAR\"><Value>on</Value></Config></Config></Config></ConfigItems></ConfigRoot>");
+                + "<Config Name=\"SYVEVIK_TEST_VAR\"><Value>on &amp; off</Value></Config></Config></Config></ConfigItems></ConfigRoot>");
             File.SetAttributes(file, FileAttributes.ReadOnly);
             DesktopHost.HostApplication app = new DesktopHost.HostApplication();
             app.ObjectCache["CONFIGFILE"] = file;
@@ -43,7 +43,7 @@ namespace SyveVik.Tests
 
             Assert.False((File.GetAttributes(file) & FileAttributes.ReadOnly) != 0);
             Assert.True(File.Exists(Path.Combine(folder, "Desktop.User.xml")));
-            Assert.Equal("on", Environment.GetEnvironmentVariable("SYVEVIK_TEST_VAR"));
+            Assert.Equal("on & off", Environment.GetEnvironmentVariable("SYVEVIK_TEST_VAR"));
             TestHost.ReleaseWaits(addIn);
             app.Disconnect("Config");
 
@@ -102,12 +102,15 @@ namespace SyveVik.Tests
             {
                 Assert.True(host.Save("X\\Y\\Z", 42).Handled);
                 Assert.True(host.Save("A\\Secret", "open sesame", "EncryptString").Handled);
+                Assert.True(host.Save("A\\Text", "a & <b>").Handled);
 
                 Assert.Equal("42", host.Read("X\\Y\\Z")["Value"]);
+                Assert.Equal("a & <b>", host.Read("A\\Text")["Value"]);
                 Assert.Equal("open sesame", host.Read("A\\Secret")["Value"]);
                 Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
                 string disk = TestHost.ReadFile(host.File);
                 Assert.Contains("<Value>42</Value>", disk);
+                Assert.Contains("<Value>a &amp; &lt;b&gt;</Value>", disk);
                 Assert.DoesNotContain("open sesame", disk);
             }
         }

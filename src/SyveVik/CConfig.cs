@@ -100,7 +100,7 @@ namespace SyveVik
                 System.Xml.XmlNode nodeValue = child.SelectSingleNode("Value");
                 if (nodeValue != null) 
                 {
-                    System.Environment.SetEnvironmentVariable(CDesktopHelp.XMLAtt<string>(child, "Name", ""), nodeValue.InnerXml);
+                    System.Environment.SetEnvironmentVariable(CDesktopHelp.XMLAtt<string>(child, "Name", ""), nodeValue.InnerText);
                 }
             }
         }
@@ -120,7 +120,7 @@ namespace SyveVik
                 System.Xml.XmlNode nodeValue = child.SelectSingleNode("Value");
                 if (nodeValue != null) 
                 {
-                    this.m_DicListUserPath[nodeValue.InnerXml] = true;
+                    this.m_DicListUserPath[nodeValue.InnerText] = true;
                 }
             }
         }

@@ -230,7 +230,7 @@ namespace SyveVik
                 default:
                     break;
             }
-            node2.InnerXml = strValue;
+            node2.InnerText = strValue;
             return true;
         }
 
@@ -241,7 +241,7 @@ namespace SyveVik
             {
                 return null;
             }
-            string strValue = node2.InnerXml;
+            string strValue = node2.InnerText;
             if (string.IsNullOrEmpty(strValue))
             {
                 return strValue;
