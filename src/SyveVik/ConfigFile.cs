@@ -257,7 +257,6 @@ namespace SyveVik
                 pFileOriginal = OpenFileStream(m_strConfigFile, System.IO.FileMode.OpenOrCreate);
                 if (pFileOriginal == null)
                 {
-                    m_ActionQueue.Clear();
                     return;
                 }
 
@@ -303,14 +302,19 @@ namespace SyveVik
                             break;
                     }
                 }
-                m_ActionQueue.Clear();
                 Saving = true;
                 pFileOriginal.Close();
                 pFileOriginal.Dispose();
 
                 BackupFile(m_strConfigFile);
                 pFileOriginal = OpenFileStream(m_strConfigFile, System.IO.FileMode.Create);
+                if (pFileOriginal == null)
+                {
+                    Saving = false;
+                    return;
+                }
                 pTemp.Save(pFileOriginal);
+                m_ActionQueue.Clear();
                 Saving = false;
                 OpenConfig(pFileOriginal);
                 pFileOriginal.Close();
