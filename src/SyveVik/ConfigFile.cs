@@ -99,7 +99,10 @@ namespace SyveVik
                 return false;
             }
 
-            pEvent.Result = base.ReadValue(pEvent.EventValue.ToString());
+            lock (m_ActionQueue)
+            {
+                pEvent.Result = base.ReadValue(pEvent.EventValue.ToString());
+            }
             return true;
         }
 
@@ -113,28 +116,31 @@ namespace SyveVik
                 return false;
             }
             string strKeyPath = pEvent.EventValue.ToString();
-            XmlNode pNode = AnchorNode(strKeyPath, false);
-            if (pNode == null)
+            lock (m_ActionQueue)
             {
-                return false;
-            }
-
-            IList lstChild = (m_Help.m_App as IObjectFactory).CreateList();
-            string strChild;
-            foreach (XmlNode subNode in pNode.SelectNodes("Config"))
-            {
-                strChild = CDesktopHelp.XMLAtt<string>(subNode, "Name", "");
-                if (!string.IsNullOrEmpty(strChild))
+                XmlNode pNode = AnchorNode(strKeyPath, false);
+                if (pNode == null)
                 {
-                    lstChild.Add(strChild);
+                    return false;
                 }
-            }
-            if (lstChild.Count == 0)
-            {
-                return false;
-            }
 
-            pEvent.Result = lstChild;
+                IList lstChild = (m_Help.m_App as IObjectFactory).CreateList();
+                string strChild;
+                foreach (XmlNode subNode in pNode.SelectNodes("Config"))
+                {
+                    strChild = CDesktopHelp.XMLAtt<string>(subNode, "Name", "");
+                    if (!string.IsNullOrEmpty(strChild))
+                    {
+                        lstChild.Add(strChild);
+                    }
+                }
+                if (lstChild.Count == 0)
+                {
+                    return false;
+                }
+
+                pEvent.Result = lstChild;
+            }
             return true;
         }
 
@@ -147,8 +153,11 @@ namespace SyveVik
             }
 
             string strKeyPath = pEvent.EventValue.ToString();
-            XmlNode pNode = AnchorNode(strKeyPath, false);
-            pEvent.Result = (null != pNode);
+            lock (m_ActionQueue)
+            {
+                XmlNode pNode = AnchorNode(strKeyPath, false);
+                pEvent.Result = (null != pNode);
+            }
             return true;
         }
 
