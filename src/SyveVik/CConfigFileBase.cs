@@ -130,9 +130,9 @@ namespace SyveVik
             XmlNode parentNode = m_Doc.DocumentElement.SelectSingleNode("//ConfigItems");
             foreach (string name in strArr)
             {
-                string xpath = "Config[@Name='";
+                string xpath = name.Contains("'") ? "Config[@Name=\"" : "Config[@Name='";
                 xpath += name;
-                xpath += "']";
+                xpath += name.Contains("'") ? "\"]" : "']";
                 ret = FindOrCreateNode(parentNode, xpath, name,bCreateNodeExist);
                 if (ret == null)
                 {
@@ -181,7 +181,7 @@ namespace SyveVik
 
         public bool DeleteConfig(string strPath)
         {
-            XmlNode node = this.AnchorNode(strPath, true);
+            XmlNode node = this.AnchorNode(strPath, false);
             if (node == null)
             {
                 return false;
@@ -192,7 +192,7 @@ namespace SyveVik
 
         public bool ClearChild(string strPath)
         {
-            XmlNode node = this.AnchorNode(strPath, true);
+            XmlNode node = this.AnchorNode(strPath, false);
             if (node == null)
             {
                 return false;
@@ -312,6 +312,10 @@ namespace SyveVik
                 {
                     vStream = new FileStream(strFile, vOpenMode, FileAccess.ReadWrite, FileShare.None);
                     break;
+                }
+                catch (DirectoryNotFoundException)
+                {
+                    return null;
                 }
                 catch
                 {
