@@ -143,7 +143,7 @@ namespace YouaAssistant.Config
 
         public readonly static Encoding DEFAULT_ENCODING = Encoding.GetEncoding("gb2312");
 
-        public readonly static string SYSTEM_START_DIR = Environment.CurrentDirectory;
+        public readonly static string SYSTEM_START_DIR = AppDomain.CurrentDomain.BaseDirectory;
 
         public static string USER_NAME;
         public static int USER_STATUS = 0;
