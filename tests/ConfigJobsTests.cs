@@ -227,6 +227,17 @@ namespace SyveVik.Tests
                     host.Save("Many\\N" + i, "v" + i);
                 }
                 Assert.True(TestHost.FileHolds(host.File, "v100"));
+
+                // A sync that can't open the file keeps the changes for the next save.
+                Directory.Move(host.Folder, host.Folder + "-away");
+                for (int i = 0; i <= 100; i++)
+                {
+                    host.Save("More\\N" + i, "w" + i);
+                }
+                System.Threading.Thread.Sleep(1000);
+                Directory.Move(host.Folder + "-away", host.Folder);
+                Assert.True(host.Send(geoEventType.geoEExit, null).Handled);
+                Assert.Contains("w100", TestHost.ReadFile(host.File));
             }
         }
     }
