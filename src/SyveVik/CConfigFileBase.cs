@@ -130,9 +130,10 @@ namespace SyveVik
             XmlNode parentNode = m_Doc.DocumentElement.SelectSingleNode("//ConfigItems");
             foreach (string name in strArr)
             {
-                string xpath = name.Contains("'") ? "Config[@Name=\"" : "Config[@Name='";
+                string quote = name.Contains("'") ? "\"" : "'";
+                string xpath = "Config[@Name=" + quote;
                 xpath += name;
-                xpath += name.Contains("'") ? "\"]" : "']";
+                xpath += quote + "]";
                 ret = FindOrCreateNode(parentNode, xpath, name,bCreateNodeExist);
                 if (ret == null)
                 {
