@@ -211,11 +211,11 @@ namespace SyveVik
 
         private bool SaveConfigValue(XmlNode vNode, object vObj, string strType) 
         {
-            XmlNode node2 = vNode.SelectSingleNode("Value");
-            if (node2 == null)
+            XmlNode nodeValue = vNode.SelectSingleNode("Value");
+            if (nodeValue == null)
             {
-                node2 = m_Doc.CreateElement("Value");
-                vNode.AppendChild(node2);
+                nodeValue = m_Doc.CreateElement("Value");
+                vNode.AppendChild(nodeValue);
             }
             if (vObj == null)
             {
@@ -231,18 +231,18 @@ namespace SyveVik
                 default:
                     break;
             }
-            node2.InnerText = strValue;
+            nodeValue.InnerText = strValue;
             return true;
         }
 
         private string ReadConfigValue(XmlNode vNode, string strType)
         {
-            XmlNode node2 = vNode.SelectSingleNode("Value");
-            if (node2 == null)
+            XmlNode nodeValue = vNode.SelectSingleNode("Value");
+            if (nodeValue == null)
             {
                 return null;
             }
-            string strValue = node2.InnerText;
+            string strValue = nodeValue.InnerText;
             if (string.IsNullOrEmpty(strValue))
             {
                 return strValue;
