@@ -58,12 +58,12 @@ namespace Config
             string strCat = CDesktopHelp.XMLAtt<string>(vNode, "Category", "");
 
             string strDomain = CDesktopHelp.XMLAtt<string>(vNode, "Domain", "");
-            CDomain domain1 = CreateDomain(strDomain, vNodeDomain);
+            CDomain domain = CreateDomain(strDomain, vNodeDomain);
 
             string vVariantType = CDesktopHelp.DicValue<string>(dic, "VariantType", "System.String");
             Type vType = Type.GetType(vVariantType);
 
-            return new CConfigProperty(CDesktopHelp.DicValue<string>(dic, "Name", ""), vType, strCat, path, vBaseFile, domain1);
+            return new CConfigProperty(CDesktopHelp.DicValue<string>(dic, "Name", ""), vType, strCat, path, vBaseFile, domain);
         }
     }    
 }
