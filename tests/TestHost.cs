@@ -109,7 +109,7 @@ namespace SyveVik.Tests
             foreach (string field in new[] { "m_ConfigFile", "m_UserConfigFile" })
             {
                 object file = typeof(CConfig).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(addIn);
-                RegisteredWaitHandle wait = file == null ? null : typeof(CConfigFile).GetField("m_RegistedThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(file) as RegisteredWaitHandle;
+                RegisteredWaitHandle wait = file == null ? null : typeof(CConfigFile).GetField("m_RegisteredWait", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(file) as RegisteredWaitHandle;
                 if (wait != null)
                 {
                     wait.Unregister(null);

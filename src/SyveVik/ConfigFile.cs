@@ -14,19 +14,19 @@ namespace SyveVik
             int iSeconds = CDesktopHelp.XMLAtt<int>(m_Doc.DocumentElement, "AutoSaveSecond", 300);
             if (iSeconds > 0)
             {
-                m_RegistedThread = System.Threading.ThreadPool.RegisterWaitForSingleObject(m_Event, TimeAndWait, null, iSeconds * 1000, false);
+                m_RegisteredWait = System.Threading.ThreadPool.RegisterWaitForSingleObject(m_Event, TimeAndWait, null, iSeconds * 1000, false);
             }
         }
 
         ~CConfigFile()
         {
-            if (m_RegistedThread != null)
+            if (m_RegisteredWait != null)
             {
-                m_RegistedThread.Unregister(m_Event);
+                m_RegisteredWait.Unregister(m_Event);
             }
             m_Event.Close();
         }
-        private System.Threading.RegisteredWaitHandle m_RegistedThread = null;
+        private System.Threading.RegisteredWaitHandle m_RegisteredWait = null;
         private Queue<ActionStep> m_ActionQueue = new Queue<ActionStep>();
 
         private System.Threading.AutoResetEvent m_Event = new System.Threading.AutoResetEvent(false);
