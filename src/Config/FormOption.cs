@@ -97,13 +97,13 @@ namespace Config
             m_ConfigFile = vFile;
             // The "//" path searches the whole document for any ConfigUI element. It takes the
             // first match.
-            XmlNode XmlNode = vFile.m_Doc.DocumentElement.SelectSingleNode("//ConfigUI/Config[@Name='FunctionTree']");
-            if (XmlNode == null) { return false; }
+            XmlNode FunctionTreeNode = vFile.m_Doc.DocumentElement.SelectSingleNode("//ConfigUI/Config[@Name='FunctionTree']");
+            if (FunctionTreeNode == null) { return false; }
 
             // The click handler is attached here rather than in the designer, so tree clicks only
             // take effect after this call.
             TreeFunction.NodeMouseClick += new TreeNodeMouseClickEventHandler(TreeFunction_NodeMouseClick);
-            if (!AddNode(XmlNode)) { return false; }
+            if (!AddNode(FunctionTreeNode)) { return false; }
             TreeFunction.SelectedNode = TreeFunction.Nodes[0];
             ShowPropertyPage(TreeFunction.SelectedNode);
 
@@ -187,10 +187,10 @@ namespace Config
                     	// A category with no known page shows the page of its first Config child
                     	// instead, recursing down. PageSheet stays null, so the method returns at
                     	// the null check.
-                    	XmlNodeList XmlNodeList = vXmlNode.SelectNodes("Config");
-                        if(XmlNodeList == null){ return; }
-                        if(XmlNodeList.Count == 0){ return; }
-                        ShowPropertyPage(XmlNodeList.Item(0));
+                    	XmlNodeList NodeList = vXmlNode.SelectNodes("Config");
+                        if(NodeList == null){ return; }
+                        if(NodeList.Count == 0){ return; }
+                        ShowPropertyPage(NodeList.Item(0));
                         break;
                 }
                 if(PageSheet == null){ return; }
