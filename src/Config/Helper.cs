@@ -35,8 +35,7 @@ namespace Config
             int loginServer = 0;
 
             Array domains = (Array)oConfig.GetDomains(dbcsConversion, loginServer);
-            // An empty result returns null rather than an empty array, so callers must check;
-            // three domains give three strings.
+            // An empty result returns null rather than an empty array, so callers must check.
             if (domains.Length > 0)
             {
                 exportData = new string[domains.Length];
